@@ -1,0 +1,41 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using AndroidX.Core.App;
+using JobIntentService = AndroidX.Core.App.JobIntentService;
+
+namespace sop.Droid
+{
+    /// <summary>
+    /// Does no work itself; stopping it through StopService also removes location updates.
+    /// </summary>
+    [Service(Exported = false)]
+    class LocationIntentService : Service
+    {
+        public override IBinder OnBind(Intent intent)
+        {
+            return null;
+        }
+
+        public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
+        {
+            return StartCommandResult.Sticky;
+        }
+
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+        }
+
+        /// <summary>
+        /// Only this override removes updates; stopping the service any other way leaves the
+        /// location callback registered.
+        /// </summary>
+        public override bool StopService(Intent name)
+        {
+            MainActivity.mainActivity.RemoveLocationUpdates();
+            return base.StopService(name);
+        }
+    }
+}

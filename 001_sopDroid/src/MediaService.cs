@@ -1,0 +1,31 @@
+using System;
+using Android.Content;
+using Android.Media;
+using AudioManager = Android.Media.AudioManager;
+using Uri = Android.Net.Uri;
+
+namespace sop.Droid
+{
+    /// <summary>
+    /// Starting and stopping are passed on to MainActivity, whose start method does nothing.
+    /// </summary>
+    public class MediaService:SOP.Interfaces.IMediaService
+    {
+        public void Start()
+        {
+            // Creates a service object that is never used; only the system can run services.
+            var _intent = new MediaIntentService();
+
+            MainActivity.mainActivity.StartMediaIntent();
+        }
+
+
+
+        public void Stop()
+        {
+            MainActivity.mainActivity.StopMediaIntent();
+        }
+
+        
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Net.Http;
+using System.Text;
+
+namespace SOP.Interfaces
+{
+    public class IExceptionHandler
+    {
+        public static async void RecordException(string deviceId, Exception e)
+        {
+            if (string.IsNullOrEmpty(deviceId))
+            {
+                return;
+            }
+            HttpClient httpClient = new HttpClient();
+            string url = "https://citywalk.example/api.aspx?action=AddDeviceException";
+            HttpContent content = new StringContent("{\"deviceId\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(deviceId) + "\",\"exception\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(e.StackTrace.ToString()) + "\"}", Encoding.UTF8, "application/json");
+            await httpClient.PostAsync(url, content);
+        }
+
+        public static async void RecordException(string deviceId, string exception)
+        {
+            if (string.IsNullOrEmpty(deviceId))
+            {
+                return;
+            }
+            HttpClient httpClient = new HttpClient();
+            string url = "https://citywalk.example/api.aspx?action=AddDeviceException";
+            HttpContent content = new StringContent("{\"deviceId\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(deviceId) + "\",\"exception\":\"" + System.Web.HttpUtility.JavaScriptStringEncode(exception) + "\"}", Encoding.UTF8, "application/json");
+            await httpClient.PostAsync(url, content);
+        }
+    }
+}

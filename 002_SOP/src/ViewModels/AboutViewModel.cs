@@ -1,0 +1,13 @@
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace sop.ViewModels
+{
+    public class AboutViewModel : BaseViewModel
+    {
+        public AboutViewModel()
+        {
+            Title = "sop";
+        }
+    }
+}
