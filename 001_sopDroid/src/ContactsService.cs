@@ -6,8 +6,9 @@ using Plugin.CurrentActivity;
 using SOP.Interfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using static Android.Provider.Telephony.Mms;
 using ApplicationContext = Android.App.Application;
+
+[assembly: Dependency(typeof(sop.Droid.ContactsService))]
 
 namespace sop.Droid
 {

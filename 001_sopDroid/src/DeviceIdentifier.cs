@@ -1,10 +1,8 @@
 using Android.Content;
-using Android.Content.Res;
-using Android.Graphics;
-using Android.Hardware.Display;
-using Android.Preferences;
 using Android.Provider;
 using SOP.Interfaces;
+
+[assembly: Xamarin.Forms.Dependency(typeof(sop.Droid.DeviceIdentifier))]
 
 namespace sop.Droid
 {

@@ -1,6 +1,8 @@
 using System.Net.Http;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(sop.Droid.LocationService))]
+
 namespace sop.Droid
 {
     /// <summary>

@@ -3,7 +3,6 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using AndroidX.Core.App;
-using JobIntentService = AndroidX.Core.App.JobIntentService;
 
 namespace sop.Droid
 {

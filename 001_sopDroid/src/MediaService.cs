@@ -1,8 +1,9 @@
 using System;
 using Android.Content;
 using Android.Media;
-using AudioManager = Android.Media.AudioManager;
 using Uri = Android.Net.Uri;
+
+[assembly: Xamarin.Forms.Dependency(typeof(sop.Droid.MediaService))]
 
 namespace sop.Droid
 {

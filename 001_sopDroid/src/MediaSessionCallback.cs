@@ -6,8 +6,6 @@ using Android.Views;
 using AndroidX.Core.App;
 using AndroidX.Core.Content;
 using AndroidX.Media.App;
-using static Android.Icu.Text.Transliterator;
-using static Android.Icu.Text.UnicodeSet;
 using static AndroidX.Media.App.NotificationCompat;
 
 

@@ -5,6 +5,8 @@ using SOP.Interfaces;
 using System;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.WebView), typeof(sop.Droid.MyWebViewRenderer))]
+
 namespace sop.Droid
 {
     /// <summary>

@@ -1,0 +1,8 @@
+namespace SOP.Interfaces
+{
+    public interface IMediaService
+    {
+        void Start();
+        void Stop();
+    }
+}

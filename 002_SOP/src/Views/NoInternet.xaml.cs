@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace sop.Views
+{
+    public partial class NoInternet : ContentPage
+    {
+        public NoInternet()
+        {
+            InitializeComponent();
+        }
+    }
+}
