@@ -29,10 +29,13 @@ namespace Tests
             Device.Launch(typeof(MainActivity));
         }
 
-        protected static void Type(params string[] lines)
+        // Types the lines on the phone and gives what the device showed meanwhile.
+        protected static string[] Type(params string[] lines)
         {
+            var before = Shown().Length;
             foreach (var line in lines)
                 Device.Type(line);
+            return Shown().Skip(before).ToArray();
         }
 
         protected static string[] Shown()
