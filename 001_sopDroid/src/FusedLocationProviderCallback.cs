@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using Android.Gms.Location;
@@ -47,9 +48,9 @@ namespace sop.Droid
                     {
                         // Only the first location of a batch is sent.
                         var location = result.Locations.First();
-                        // Coordinates use the current culture's ToString, so a decimal comma may
-                        // appear in the query string.
-                        var url = "https://harborlight.example/AjaxFunctions?action=addlocation&userid=" + _userId.ToString() + "&lat=" + location.Latitude.ToString() + "&lng=" + location.Longitude.ToString();
+                        // Coordinates use the invariant culture, so the query string always has a
+                        // decimal point.
+                        var url = "https://harborlight.example/AjaxFunctions?action=addlocation&userid=" + _userId.ToString() + "&lat=" + location.Latitude.ToString(CultureInfo.InvariantCulture) + "&lng=" + location.Longitude.ToString(CultureInfo.InvariantCulture);
                         var content = await _client.GetStringAsync(url);
 
                     }

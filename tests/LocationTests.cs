@@ -1,0 +1,65 @@
+using System.Globalization;
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+    public class LocationTests : AppTest
+    {
+        [Fact]
+        public void GivesTheCurrentLocationToThePage()
+        {
+            Assert.Equal(new[] { "js: showPosition(51.5,-0.12);" }, Type("gps 51.5 -0.12", "getlocation:showPosition"));
+        }
+
+        [Fact]
+        public void SendsTheCurrentLocationToTheSiteWithNoCallback()
+        {
+            Type("userid:7", "gps 51.5 -0.12", "getlocation:");
+            Assert.Equal("GET /AjaxFunctions?action=setcurrentlocation&userid=7&lat=51.5&lng=-0.12", Requests().Last());
+        }
+
+        [Fact]
+        public void ReportsNothingWithoutAFix()
+        {
+            Assert.Empty(Type("getlocation:showPosition"));
+        }
+
+        [Fact]
+        public void TracksTheLocationWhileAskedToOnAPhoneWithADecimalComma()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Type("userid:7");
+                Assert.Equal(new[] { "dialog: Location Permissions | Please set the location permissions to 'Allow all the time' for this feature to work correctly." }, Type("starttracking:"));
+                Assert.Equal(new[]
+                {
+                    "permission: android.permission.ACCESS_BACKGROUND_LOCATION granted",
+                    "permission: android.permission.ACCESS_FINE_LOCATION granted",
+                    "permission: android.permission.ACCESS_COARSE_LOCATION granted",
+                }, Type("ok"));
+                Assert.Equal(new[] { "service: started ForegroundService", "notification 1: Harbor Light | Running in the background", "location: updates on" }, Type("starttracking:"));
+                Type("gps 51.5 -0.12", "gps 51.6 -0.13");
+                Assert.Equal(new[] { "service: stopped ForegroundService", "location: updates off" }, Type("stoptracking:"));
+                Type("gps 51.7 -0.14");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(new[]
+            {
+                "GET /AjaxFunctions?action=addlocation&userid=7&lat=51.5&lng=-0.12",
+                "GET /AjaxFunctions?action=addlocation&userid=7&lat=51.6&lng=-0.13",
+            }, Requests().Where(request => request.Contains("addlocation")));
+        }
+
+        [Fact]
+        public void NeitherStartsNorStopsTrackingWithoutAUser()
+        {
+            Assert.Empty(Type("starttracking:", "stoptracking:"));
+        }
+    }
+}
