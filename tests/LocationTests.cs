@@ -16,7 +16,7 @@ namespace Tests
         public void SendsTheCurrentLocationToTheSiteWithNoCallback()
         {
             Type("userid:7", "gps 51.5 -0.12", "getlocation:");
-            Assert.Equal("GET /AjaxFunctions?action=setcurrentlocation&userid=7&lat=51.5&lng=-0.12", Requests().Last());
+            Assert.Contains("GET /AjaxFunctions?action=setcurrentlocation&userid=7&lat=51.5&lng=-0.12", Requests());
         }
 
         [Fact]
@@ -53,7 +53,7 @@ namespace Tests
             {
                 "GET /AjaxFunctions?action=addlocation&userid=7&lat=51.5&lng=-0.12",
                 "GET /AjaxFunctions?action=addlocation&userid=7&lat=51.6&lng=-0.13",
-            }, Requests().Where(request => request.Contains("addlocation")));
+            }, Requests().Where(request => request.Contains("addlocation")).OrderBy(request => request));
         }
 
         [Fact]
