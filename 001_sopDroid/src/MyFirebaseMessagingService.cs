@@ -75,9 +75,9 @@ namespace sop.Droid
                     intent.PutExtra(key, data[key]);
                 }
 
-                // Fixed request code 101 with no update flag, so a later notification may reuse
-                // the earlier pending intent and its extras.
-                var pendingIntent = PendingIntent.GetActivity(this, 101, intent, PendingIntentFlags.Immutable);
+                // Fixed request code 101, so the system keeps one pending intent; UpdateCurrent gives
+                // it this notification's extras.
+                var pendingIntent = PendingIntent.GetActivity(this, 101, intent, PendingIntentFlags.Immutable | PendingIntentFlags.UpdateCurrent);
                 var notificationBuilder = new NotificationCompat.Builder(MainActivity.mainActivity, MainActivity.CHANNEL_ID)
                     .SetSmallIcon(2131165318)
                     .SetContentTitle(title)
