@@ -12,5 +12,13 @@ namespace Tests
             Assert.Contains(Manifest.Permission.AccessFineLocation, Device.Granted);
             Assert.Contains(Manifest.Permission.AccessCoarseLocation, Device.Granted);
         }
+
+        [Fact]
+        public void OpensTheNotificationSettingsWhenNotificationsAreOff()
+        {
+            Device.NotificationsEnabled = false;
+            Device.Launch(typeof(sop.Droid.MainActivity));
+            Assert.Contains("activity: android.settings.APP_NOTIFICATION_SETTINGS", Shown());
+        }
     }
 }
