@@ -18,6 +18,7 @@ namespace Tests
         {
             Site.Server.Start();
             Site.Server.Settle();
+            Site.Server.Down = false;
             lock (Site.Server.Requests)
                 Site.Server.Requests.Clear();
             Device.Reset();

@@ -38,6 +38,13 @@ namespace Tests
         }
 
         [Fact]
+        public void KeepsRunningWhenTheSiteCannotBeReached()
+        {
+            Site.Server.Down = true;
+            Assert.Contains("webview: load https://harborlight.example/events/5", Type("userid:42", "link https://harborlight.example/events/5"));
+        }
+
+        [Fact]
         public void ShowsNoInternetWhenOffline()
         {
             Assert.Contains("page: NoInternet", Type("offline", "https://citywalk.example/shared/news"));

@@ -36,11 +36,12 @@ namespace sop.Droid
         }
 
         /// <summary>
-        /// Assumes a non-null intent; a sticky restart passes null.
+        /// A sticky restart passes a null intent, which starts the player as a command with no action
+        /// does.
         /// </summary>
         public override StartCommandResult OnStartCommand(Intent intent, [GeneratedEnum] StartCommandFlags flags, int startId)
         {
-            if(intent.Action != null)
+            if(intent?.Action != null)
             {
                 if (intent.Action.Equals("com.sop.sop.ACTION_PLAY"))
                     mediaPlayer.Start();
@@ -49,11 +50,12 @@ namespace sop.Droid
                 else if (intent.Action.Equals("com.sop.sop.ACTION_STOP"))
                     mediaPlayer.Stop();
             }
-
-            // Handle the start command, such as starting the audio playback
-            mediaPlayer.Start();
-            // After any action, including stop, the player is started again, and the notification
-            // is shown on every command.
+            else
+            {
+                // Handle the start command, such as starting the audio playback
+                mediaPlayer.Start();
+            }
+            // The notification is shown on every command.
             ShowNotification("SOP Media Player");
             return StartCommandResult.Sticky;
         }

@@ -56,6 +56,7 @@ namespace sop.Droid
             var pendingIntent = PendingIntent.GetActivity(this, 0, notificationIntent, PendingIntentFlags.Immutable);
 
             var notification = new NotificationCompat.Builder(this, ChannelId)
+                .SetSmallIcon(2131165318)
                 .SetContentTitle("Harbor Light")
                 .SetContentText("Running in the background")
                 .SetOngoing(true)

@@ -7,7 +7,7 @@ using AndroidX.Core.App;
 namespace sop.Droid
 {
     /// <summary>
-    /// Does no work itself; stopping it through StopService also removes location updates.
+    /// Does no work itself; stopping it also removes location updates.
     /// </summary>
     [Service(Exported = false)]
     class LocationIntentService : Service
@@ -25,15 +25,11 @@ namespace sop.Droid
         public override void OnDestroy()
         {
             base.OnDestroy();
+            MainActivity.mainActivity.RemoveLocationUpdates();
         }
 
-        /// <summary>
-        /// Only this override removes updates; stopping the service any other way leaves the
-        /// location callback registered.
-        /// </summary>
         public override bool StopService(Intent name)
         {
-            MainActivity.mainActivity.RemoveLocationUpdates();
             return base.StopService(name);
         }
     }

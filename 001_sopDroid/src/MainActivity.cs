@@ -69,7 +69,8 @@ namespace sop.Droid
         protected Intent _mediaIntent;
 
         // Explains that "Allow all the time" is needed, then asks for background, fine and coarse
-        // location with request code 1001.
+        // location with request code 1001; from Android 11 on, background location is asked for
+        // alone, once fine location is granted.
         private void ShowLocatonPermissionPopup()
         {
             // Create and show the popup dialog
@@ -83,7 +84,10 @@ namespace sop.Droid
             builder.SetPositiveButton("OK", (sender, args) =>
             {
                 // Handle OK button click
-                RequestPermissions(new string[] { Android.Manifest.Permission.AccessBackgroundLocation, Android.Manifest.Permission.AccessFineLocation, Android.Manifest.Permission.AccessCoarseLocation }, 1001);
+                var permissions = new string[] { Android.Manifest.Permission.AccessBackgroundLocation, Android.Manifest.Permission.AccessFineLocation, Android.Manifest.Permission.AccessCoarseLocation };
+                if ((int)Build.VERSION.SdkInt >= 30)
+                    permissions = CheckSelfPermission(Android.Manifest.Permission.AccessFineLocation) == Android.Content.PM.Permission.Granted ? new string[] { Android.Manifest.Permission.AccessBackgroundLocation } : new string[] { Android.Manifest.Permission.AccessFineLocation, Android.Manifest.Permission.AccessCoarseLocation };
+                RequestPermissions(permissions, 1001);
             });
 
             AlertDialog dialog = builder.Create();
@@ -366,15 +370,15 @@ namespace sop.Droid
             }
         }
 
-        // Fine, coarse and background location must all be granted; below API 29 this always
-        // returns false.
+        // Fine, coarse and background location must all be granted; below API 29 background
+        // location does not exist, so fine and coarse are enough.
         private bool CheckBackgroundLocationPermissions()
         {
             // Check if both background and foreground location permissions are granted
             if (ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.AccessFineLocation) == Android.Content.PM.Permission.Granted &&
                 ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.AccessCoarseLocation) == Android.Content.PM.Permission.Granted &&
-                (int)Build.VERSION.SdkInt >= 29 &&
-                ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.AccessBackgroundLocation) == Android.Content.PM.Permission.Granted)
+                ((int)Build.VERSION.SdkInt < 29 ||
+                ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.AccessBackgroundLocation) == Android.Content.PM.Permission.Granted))
             {
                 return true;
             }

@@ -64,7 +64,7 @@ namespace Android.OS
     {
         public static class VERSION
         {
-            public static BuildVersionCodes SdkInt => BuildVersionCodes.Tiramisu;
+            public static BuildVersionCodes SdkInt => (BuildVersionCodes)Device.SdkInt;
         }
     }
 
@@ -395,6 +395,7 @@ namespace Android.App
     public class Notification : Java.Lang.Object
     {
         internal string Title, Text;
+        internal int SmallIcon;
         internal PendingIntent ContentIntent;
     }
 

@@ -23,6 +23,7 @@ namespace Android
         public static readonly HashSet<string> Granted = new HashSet<string>();
         public static bool Online, NotificationsEnabled, DenyPermissions;
         public static string Token;
+        public static int SdkInt;
         internal static readonly List<string[]> Contacts = new List<string[]>();
         internal static readonly HashSet<string> Channels = new HashSet<string>();
         internal static readonly Queue<Action> Waiting = new Queue<Action>();
@@ -38,11 +39,12 @@ namespace Android
 
         static Device() => Reset();
 
-        // As new: online, notifications on, no permission granted, no contacts, a new push token.
+        // As new: Android 13, online, notifications on, no permission granted, no contacts, a new push token.
         public static void Reset()
         {
             lock (Shown)
                 Shown.Clear();
+            SdkInt = 33;
             Online = NotificationsEnabled = true;
             DenyPermissions = false;
             Token = NewToken();
@@ -135,16 +137,22 @@ namespace Android
             }
         }
 
-        // The user's answer to a permission prompt.
+        // The user's answer to a permission prompt. Background location does not exist before Android 10,
+        // and from Android 11 on a request that mixes it with other permissions is ignored.
         public static bool Request(IEnumerable<string> permissions)
         {
+            var background = Manifest.Permission.AccessBackgroundLocation;
+            var ignored = SdkInt >= 30 && permissions.Contains(background) && permissions.Count() > 1;
+            var all = true;
             foreach (var permission in permissions)
             {
-                if (!DenyPermissions)
+                var granted = !DenyPermissions && !ignored && (SdkInt >= 29 || permission != background);
+                if (granted)
                     Granted.Add(permission);
-                Show("permission: " + permission + (DenyPermissions ? " denied" : " granted"));
+                all &= granted;
+                Show("permission: " + permission + (granted ? " granted" : " denied"));
             }
-            return !DenyPermissions;
+            return all;
         }
 
         // The app's messaging service, created as Android does for each event.
@@ -178,6 +186,8 @@ namespace Android
 
         internal static void Notify(int id, Notification notification)
         {
+            if (notification.SmallIcon == 0)
+                throw new ArgumentException("Invalid notification (no valid small icon)");
             Show($"notification {id}: {notification.Title} | {notification.Text}");
             LastNotification = notification;
         }

@@ -44,7 +44,11 @@ namespace AndroidX.Core.App
                 return this;
             }
 
-            public Builder SetSmallIcon(int icon) => this;
+            public Builder SetSmallIcon(int icon)
+            {
+                notification.SmallIcon = icon;
+                return this;
+            }
 
             public Builder SetOngoing(bool ongoing) => this;
 

@@ -22,6 +22,8 @@ namespace Site
         public static readonly List<string> Requests = new List<string>();
         static readonly RequestCounter Counter = new RequestCounter();
         static WebApplication site;
+        // Set by a test: the site drops each connection, as when it cannot be reached.
+        public static bool Down;
 
         public static void Start()
         {
@@ -34,6 +36,11 @@ namespace Site
             site = builder.Build();
             site.Run(async context =>
             {
+                if (Down)
+                {
+                    context.Abort();
+                    return;
+                }
                 var body = await new StreamReader(context.Request.Body).ReadToEndAsync();
                 var request = $"{context.Request.Method} {context.Request.Path}{context.Request.QueryString} {body}".TrimEnd();
                 lock (Requests)

@@ -17,7 +17,12 @@ namespace SOP.Interfaces
             HttpClient httpClient = new HttpClient();
             string encoded = System.Web.HttpUtility.UrlEncode(deviceId);
             string url = "https://citywalk.example/AjaxFunctions?action=AddDevice&appid=" + appId + "&deviceid=" + encoded + "&version=" + version + "&userId=" + userId.ToString();
-            await httpClient.GetStringAsync(url);
+            // A request that fails or gets an error status is dropped so it cannot crash the app.
+            try
+            {
+                await httpClient.GetStringAsync(url);
+            }
+            catch { }
         }
     }
 }
