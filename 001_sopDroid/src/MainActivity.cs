@@ -284,11 +284,11 @@ namespace sop.Droid
             }
         }
 
-        // Refreshes the device id on each resume; a failed fetch sets it to null.
+        // Refreshes the device id on each resume; a failed fetch keeps the one before.
         protected async override void OnResume()
         {
             base.OnResume();
-            App._deviceId = await GetFirebaseTokenAsync();
+            App._deviceId = await GetFirebaseTokenAsync() ?? App._deviceId;
         }
 
         protected override void OnDestroy()
@@ -306,7 +306,6 @@ namespace sop.Droid
 
             // Query the contacts for the name
             string[] projectionName = { ContactsContract.Data.InterfaceConsts.DisplayName };
-            // The name cursor is closed only when it has a row.
             var nameCursor = ContentResolver.Query(contactUri, projectionName, null, null, null);
 
             if (nameCursor != null && nameCursor.MoveToFirst())
@@ -316,8 +315,8 @@ namespace sop.Droid
                 {
                     contactName = nameCursor.GetString(columnIndex);
                 }
-                nameCursor.Close();
             }
+            nameCursor?.Close();
 
             // Query the contacts for the email
             string[] projectionEmail = { ContactsContract.CommonDataKinds.Email.InterfaceConsts.Data1 };
@@ -331,8 +330,8 @@ namespace sop.Droid
                 {
                     contactEmail = emailCursor.GetString(columnIndex);
                 }
-                emailCursor.Close();
             }
+            emailCursor?.Close();
 
             // Query the contacts for the phone
             string[] projectionPhone = { ContactsContract.CommonDataKinds.Phone.InterfaceConsts.Data1 };

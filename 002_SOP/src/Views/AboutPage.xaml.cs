@@ -163,7 +163,7 @@ namespace sop.Views
                         var message = "Hi There";
                         if (arr.Length >= 3)
                         {
-                            message = System.Web.HttpUtility.UrlDecode(arr[2]);
+                            message = Uri.EscapeDataString(System.Web.HttpUtility.UrlDecode(string.Join(":", arr, 2, arr.Length - 2)));
                         }
                         if (App._appId == 1)
                         {
@@ -179,14 +179,14 @@ namespace sop.Views
                     }
                 }
 
-                else if (e.Url.Contains("mailto"))
+                else if (check.Contains("mailto"))
                 {
                     e.Cancel = true;
                     await Launcher.OpenAsync(new Uri(e.Url));
                     return;
 
                 }
-                else if (check.Contains("sop:"))
+                else if (check.IndexOf("sop:") == 0)
                 {
                     e.Cancel = true;
                     var url = e.Url.Substring(4);
