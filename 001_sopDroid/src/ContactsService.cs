@@ -34,7 +34,7 @@ namespace sop.Droid
                 // picked contact is ignored.
                 Intent intent = new Intent(Intent.ActionPick);
                 intent.SetData(ContactsContract.Contacts.ContentUri);
-                (MainActivity.mainActivity as Activity).StartActivityForResult(intent, 1);
+                MainActivity.mainActivity.StartActivityForResult(intent, 1);
             }
         }
 

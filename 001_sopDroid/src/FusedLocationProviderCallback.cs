@@ -51,7 +51,7 @@ namespace sop.Droid
                         // Coordinates use the invariant culture, so the query string always has a
                         // decimal point.
                         var url = "https://harborlight.example/AjaxFunctions?action=addlocation&userid=" + _userId.ToString() + "&lat=" + location.Latitude.ToString(CultureInfo.InvariantCulture) + "&lng=" + location.Longitude.ToString(CultureInfo.InvariantCulture);
-                        var content = await _client.GetStringAsync(url);
+                        await _client.GetStringAsync(url);
 
                     }
                 }

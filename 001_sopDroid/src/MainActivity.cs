@@ -85,7 +85,7 @@ namespace sop.Droid
             {
                 // Handle OK button click
                 var permissions = new string[] { Android.Manifest.Permission.AccessBackgroundLocation, Android.Manifest.Permission.AccessFineLocation, Android.Manifest.Permission.AccessCoarseLocation };
-                if ((int)Build.VERSION.SdkInt >= 30)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.R)
                     permissions = CheckSelfPermission(Android.Manifest.Permission.AccessFineLocation) == Android.Content.PM.Permission.Granted ? new string[] { Android.Manifest.Permission.AccessBackgroundLocation } : new string[] { Android.Manifest.Permission.AccessFineLocation, Android.Manifest.Permission.AccessCoarseLocation };
                 RequestPermissions(permissions, 1001);
             });
@@ -278,7 +278,7 @@ namespace sop.Droid
 
                 return token?.ToString();
             }
-            catch(System.Exception e)
+            catch(System.Exception)
             {
                 return null;
             }
@@ -376,7 +376,7 @@ namespace sop.Droid
             // Check if both background and foreground location permissions are granted
             if (ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.AccessFineLocation) == Android.Content.PM.Permission.Granted &&
                 ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.AccessCoarseLocation) == Android.Content.PM.Permission.Granted &&
-                ((int)Build.VERSION.SdkInt < 29 ||
+                (Build.VERSION.SdkInt < BuildVersionCodes.Q ||
                 ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.AccessBackgroundLocation) == Android.Content.PM.Permission.Granted))
             {
                 return true;

@@ -14,9 +14,6 @@ namespace sop.Droid
     {
         public void Start()
         {
-            // Creates a service object that is never used; only the system can run services.
-            var _intent = new MediaIntentService();
-
             MainActivity.mainActivity.StartMediaIntent();
         }
 

@@ -23,8 +23,6 @@ namespace sop.Droid
 
         public override bool DispatchTouchEvent(MotionEvent e)
         {
-            var maxHeight = Height;
-
             try
             {
                 // Stops the parent from taking over gestures for the rest of this touch sequence.

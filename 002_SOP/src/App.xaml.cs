@@ -39,7 +39,7 @@ namespace sop
 
         protected override async void OnStart()
         {
-            var status = await Permissions.RequestAsync<Permissions.LocationAlways>();
+            await Permissions.RequestAsync<Permissions.LocationAlways>();
         }
 
         protected override void OnSleep()

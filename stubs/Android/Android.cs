@@ -57,6 +57,7 @@ namespace Android.OS
     {
         O = 26,
         Q = 29,
+        R = 30,
         Tiramisu = 33,
     }
 
@@ -556,7 +557,6 @@ namespace Android.Views
         {
         }
 
-        public int Height { get; }
         public IViewParent Parent { get; } = new Layout();
 
         public virtual bool DispatchTouchEvent(MotionEvent e) => true;
