@@ -71,7 +71,7 @@ namespace sop.Droid
         // Explains that "Allow all the time" is needed, then asks for background, fine and coarse
         // location with request code 1001; from Android 11 on, background location is asked for
         // alone, once fine location is granted.
-        private void ShowLocatonPermissionPopup()
+        private void ShowLocationPermissionPopup()
         {
             // Create and show the popup dialog
             var message = "Please set the location permissions to 'Allow all the time' for this feature to work correctly.";
@@ -102,7 +102,7 @@ namespace sop.Droid
         {
             if (!CheckBackgroundLocationPermissions())
             {
-                ShowLocatonPermissionPopup();
+                ShowLocationPermissionPopup();
                 return false;
             }
 
